@@ -249,7 +249,11 @@ public sealed class MainForm : System.Windows.Forms.Form {
         string shownVersion = NativeMethods.bj(writeKey, ResourceStrings.DecodeString(1869729906));
         if (shownVersion != ResourceStrings.DecodeString(1869730926)) {
             NativeMethods.bj(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
-            Process.Start(currentVersion);
+            // The version page cannot always be opened; the start goes on without it.
+            try {
+                Process.Start(currentVersion);
+            } catch (Win32Exception) {
+            }
         }
     }
 
@@ -1752,7 +1756,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             copy.Location = listed.Location;
             copy.Order = listed.Order;
             ToolTip tip = new ToolTip();
-            tip.SetToolTip(copy, listed.Tag);
+            tip.SetToolTip(copy, (string)listed.Tag);
             copy.Tag = listed.Tag;
             quickMenu.bx(copy);
         }
@@ -2035,6 +2039,8 @@ public sealed class MainForm : System.Windows.Forms.Form {
     private void MainForm_Shown(object sender, EventArgs e) {
         if (!checkBox1.Checked) {
             WindowState = FormWindowState.Normal;
+            // Minimising hid the form while it was being shown; it is shown again, now normal.
+            this.Show();
         } else {
             this.Hide();
         }
