@@ -1761,6 +1761,8 @@ public sealed class MainForm : System.Windows.Forms.Form {
             quickMenu.bx(copy);
         }
         quickMenu.Show();
+        quickMenu.Location = new Point(Control.MousePosition.X - quickMenu.Width - 100, Control.MousePosition.Y - quickMenu.Height);
+        quickMenu.Location = new Point(Control.MousePosition.X - quickMenu.Width, Control.MousePosition.Y - quickMenu.Height);
 
         //keep the quick menu inside the working area
         Screen menuScreen = Screen.FromControl(quickMenu);
@@ -1779,8 +1781,6 @@ public sealed class MainForm : System.Windows.Forms.Form {
             y = menuScreen.WorkingArea.Bottom - quickMenu.Height;
         }
         quickMenu.Location = new Point(x, y);
-        quickMenu.Location = new Point(Control.MousePosition.X - quickMenu.Width - 100, Control.MousePosition.Y - quickMenu.Height);
-        quickMenu.Location = new Point(Control.MousePosition.X - quickMenu.Width, Control.MousePosition.Y - quickMenu.Height);
     }
 
     private void SetCheckAll(bool isChecked) {
@@ -2074,9 +2074,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             } else {
                 prevX = 0;
             }
-            if (Location.X < (SC.WorkingArea.Right) - prevWidth) {
-                prevX = Location.X;
-            } else {
+            if (Location.X >= (SC.WorkingArea.Right) - prevWidth) {
                 prevX = (SC.WorkingArea.Right) - prevWidth;
             }
             if (Location.Y > SC.WorkingArea.Top) {
@@ -2085,9 +2083,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                 prevY = 0;
             }
 
-            if (Location.Y < (SC.WorkingArea.Bottom) - prevHeight) {
-                prevY = Location.Y;
-            } else {
+            if (Location.Y >= (SC.WorkingArea.Bottom) - prevHeight) {
                 prevY = (SC.WorkingArea.Bottom) - prevHeight;
             }
         }
@@ -2095,8 +2091,8 @@ public sealed class MainForm : System.Windows.Forms.Form {
 
     #region form closing (aka minimising or quitting)
     /// <summary>
-    /// A close only hides the form to the tray unless exitRequested is set. The position is still
-    /// saved on every non-shutdown close. A Windows shutdown returns early, without cancelling or
+    /// A close only hides the form to the tray unless exitRequested is set. The position and the
+    /// options are saved on every non-shutdown close. A Windows shutdown returns early, without cancelling or
     /// saving.
     /// </summary>
     protected override void OnFormClosing(FormClosingEventArgs e) {
@@ -2114,6 +2110,16 @@ public sealed class MainForm : System.Windows.Forms.Form {
         if (saveLocationOnClose) {
             Window_Organiser.Properties.Settings.Default.LocationX = prevX;
             Window_Organiser.Properties.Settings.Default.LocationY = prevY;
+            Window_Organiser.Properties.Settings.Default.MiniAfter = checkBox9.Checked;
+            Window_Organiser.Properties.Settings.Default.BringToFront = checkBox8.Checked;
+            Window_Organiser.Properties.Settings.Default.ColourByApp = checkBox7.Checked;
+            Window_Organiser.Properties.Settings.Default.RestIfMini = checkBox6.Checked;
+            Window_Organiser.Properties.Settings.Default.ListIfMini = checkBox5.Checked;
+            Window_Organiser.Properties.Settings.Default.IncludeSelf = cb_ShowSelf.Checked;
+            Window_Organiser.Properties.Settings.Default.MaximiseOnIf1Win = checkBox3.Checked;
+            Window_Organiser.Properties.Settings.Default.ShowDisplay = checkBox2.Checked;
+            Window_Organiser.Properties.Settings.Default.StartMini = checkBox1.Checked;
+            Window_Organiser.Properties.Settings.Default.CascadeNum = CascadeNumTxt.Text;
             Window_Organiser.Properties.Settings.Default.Save();
         }
     }

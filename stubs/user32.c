@@ -180,8 +180,11 @@ int GetWindowInfo(intptr_t hwnd, WINDOWINFO *info) {
     Window w = TopLevel(hwnd);
     if (!Rect(w, &info->rcWindow)) return End(0);
     info->rcClient = info->rcWindow;
-    info->dwStyle = WS_THICKFRAME;
-    /* A window whose fixed minimum size equals its maximum size cannot be resized. */
+    /* A popup (override-redirect, such as a tooltip or menu) has no sizing frame, and neither has
+       a window whose fixed minimum size equals its maximum size. */
+    XWindowAttributes a;
+    XGetWindowAttributes(dpy, w, &a);
+    info->dwStyle = a.override_redirect ? 0 : WS_THICKFRAME;
     XSizeHints hints; long supplied;
     if (XGetWMNormalHints(dpy, w, &hints, &supplied) && (hints.flags & PMinSize) && (hints.flags & PMaxSize)
         && hints.min_width == hints.max_width && hints.min_height == hints.max_height) {
