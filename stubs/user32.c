@@ -93,6 +93,13 @@ static int Rect(Window w, RECT *r) {
     return 1;
 }
 
+/* Places the window so that its outer rectangle, border included, is the one given. */
+static void Place(Window w, int x, int y, int width, int height) {
+    XWindowAttributes a;
+    int border = XGetWindowAttributes(dpy, w, &a) ? 2 * a.border_width : 0;
+    XMoveResizeWindow(dpy, w, x, y, width - border > 0 ? width - border : 1, height - border > 0 ? height - border : 1);
+}
+
 static int Visible(Window w) {
     XWindowAttributes a;
     return w && XGetWindowAttributes(dpy, w, &a) && (a.map_state != IsUnmapped || Iconic(w));
@@ -202,7 +209,7 @@ int SetWindowPos(intptr_t hwnd, intptr_t after, int x, int y, int cx, int cy, ui
     (void)flags;
     if (!Begin()) return 0;
     Window w = TopLevel(hwnd);
-    XMoveResizeWindow(dpy, w, x, y, cx > 0 ? cx : 1, cy > 0 ? cy : 1);
+    Place(w, x, y, cx, cy);
     if (after == 0) XRaiseWindow(dpy, w);
     return End(w != 0);
 }
@@ -237,12 +244,12 @@ int ShowWindow(intptr_t hwnd, int command) {
         XWindowAttributes a;
         XGetWindowAttributes(dpy, w, &a);
         SetState(w, NormalState);
-        XMoveResizeWindow(dpy, w, 0, 0, WidthOfScreen(a.screen), HeightOfScreen(a.screen));
+        Place(w, 0, 0, WidthOfScreen(a.screen), HeightOfScreen(a.screen));
         XMapRaised(dpy, w);
     } else if (command == SW_RESTORE) {
         SetState(w, NormalState);
         if (maximised) {
-            XMoveResizeWindow(dpy, w, (int)saved[0], (int)saved[1], (unsigned)saved[2], (unsigned)saved[3]);
+            Place(w, (int)saved[0], (int)saved[1], (int)saved[2], (int)saved[3]);
             XDeleteProperty(dpy, w, restoreAtom);
         }
         XMapWindow(dpy, w);
