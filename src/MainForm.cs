@@ -1232,6 +1232,9 @@ public sealed class MainForm : System.Windows.Forms.Form {
     private void FinishArrange() {
         if (checkBox9.Checked) {
             WindowState = FormWindowState.Minimized;
+            // Minimising hides the form (OnResize); it is hidden here too where the host cannot
+            // minimise it.
+            Hide();
         } else {
             NativeMethods.bk(this.Handle);
         }
@@ -1944,14 +1947,14 @@ public sealed class MainForm : System.Windows.Forms.Form {
     }
 
     private void windowsTabMenuItem_Click(object sender, EventArgs e) {
-        if (WindowState == FormWindowState.Minimized) {
+        if (!Visible) {
             notifyIcon1_DoubleClick(this, new EventArgs());
         }
         tabControl1.SelectedTab = configTab;
     }
 
     private void settingsTabMenuItem_Click(object sender, EventArgs e) {
-        if (WindowState == FormWindowState.Minimized) {
+        if (!Visible) {
             notifyIcon1_DoubleClick(this, new EventArgs());
         }
         tabControl1.SelectedTab = displayTab;
@@ -1966,18 +1969,20 @@ public sealed class MainForm : System.Windows.Forms.Form {
     #region notify icon
     /// <summary>
     /// Toggles between visible and hidden in the tray. ShowInTaskbar is cleared when hiding, so the
-    /// form never appears in the taskbar.
+    /// form never appears in the taskbar. Visibility decides, since a hidden form is a minimised one
+    /// and some hosts do not report the minimised state.
     /// </summary>
     private void notifyIcon1_DoubleClick(object sender, EventArgs e) {
-        if (WindowState == FormWindowState.Normal) {
+        if (Visible) {
             ShowInTaskbar = false;
             this.Hide();
             WindowState = FormWindowState.Minimized;
         } else {
-            this.Show();
+            // Restored before it is shown: a form shown while minimised hides itself again.
             if (WindowState == FormWindowState.Minimized) {
                 WindowState = FormWindowState.Normal;
             }
+            this.Show();
             this.Activate();
         }
     }
@@ -2154,13 +2159,14 @@ public sealed class MainForm : System.Windows.Forms.Form {
     /// typed.
     /// </summary>
     private void MainForm_KeyDown(object sender, KeyEventArgs e) {
-        if (e.KeyValue > 47 && e.KeyValue < 60) {
+        // The key code without the modifier bits, which Mono also puts in KeyValue.
+        if ((int)e.KeyCode > 47 && (int)e.KeyCode < 60) {
 
             if (!CascadeNumTxt.Focused) {
                 if (e.Shift) {
                     //select a screen
                     int count = 1;
-                    int i = e.KeyValue;
+                    int i = (int)e.KeyCode;
                     i = i - 48;
                     if (i == 0) {
                         i = 10;
@@ -2180,7 +2186,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                 } else if (e.Control) {
                     //move to a screen
                     int count = 1;
-                    int i = e.KeyValue;
+                    int i = (int)e.KeyCode;
                     i = i - 48;
                     if (i == 0) {
                         i = 10;
@@ -2198,7 +2204,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                 } else {
                     //toggle a window
                     int count = 1;
-                    int i = e.KeyValue;
+                    int i = (int)e.KeyCode;
                     i = i - 48;
                     if (i == 0) {
                         i = 10;
@@ -2215,7 +2221,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                 e.Handled = true;
             }
         } else {
-            switch (e.KeyValue) {
+            switch ((int)e.KeyCode) {
                 case 112://F1 - run the tool
                     e.Handled = true;
                     RunTool();
@@ -2234,35 +2240,35 @@ public sealed class MainForm : System.Windows.Forms.Form {
                     checkAll.Checked = !checkAll.Checked;
                     break;
                 case 116://F5 - go to windows Tab
-                    if (WindowState == FormWindowState.Minimized) {
+                    if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = configTab;
                     e.Handled = true;
                     break;
                 case 117://F6 - go to screens Tab
-                    if (WindowState == FormWindowState.Minimized) {
+                    if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = settingsTab;
                     e.Handled = true;
                     break;
                 case 118://F7 - go to settings Tab
-                    if (WindowState == FormWindowState.Minimized) {
+                    if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = displayTab;
                     e.Handled = true;
                     break;
                 case 119://F8 - go to display information Tab
-                    if (WindowState == FormWindowState.Minimized) {
+                    if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = tabPage1;
                     e.Handled = true;
                     break;
                 case 120://F9 - select AboutTab
-                    if (WindowState == FormWindowState.Minimized) {
+                    if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = AboutTab;

@@ -149,8 +149,7 @@ public class ArrangeTests {
             desk.Box(a).Checked = true;
             desk.Raise("bRigOfCur_Click");
             Assert.False(NativeMethods.bl(a));
-            // with no window manager Mono cannot minimise its form; the form is not raised either
-            Assert.Equal("Restored xterm", TopTitles()[0]);
+            Assert.False(desk.Form.Visible);
         }
     }
 
