@@ -260,6 +260,8 @@ public sealed class MainForm : System.Windows.Forms.Form {
     protected override void Dispose(bool disposing) {
         if (disposing && components != null) {
             components.Dispose();
+            // Mono's NotifyIcon does not join the container that it is given.
+            notifyIcon1.Dispose();
         }
         base.Dispose(disposing);
     }

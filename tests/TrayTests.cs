@@ -136,8 +136,11 @@ public class TrayTests {
             Settings.Default.Reload();
             Assert.Equal(0, Settings.Default.LocationX);
             Assert.Equal(area.Bottom - desk.Form.Height, Settings.Default.LocationY);
+            bool trayIconGone = false;
+            desk.Get<NotifyIcon>("notifyIcon1").Disposed += delegate { trayIconGone = true; };
             desk.Raise("exitBtn_Click");
             Assert.True(desk.Form.IsDisposed);
+            Assert.True(trayIconGone);
         }
     }
 }
