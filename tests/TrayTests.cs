@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Window_Organiser.Properties;
@@ -50,7 +51,8 @@ public class TrayTests {
             Desk.Click(quick.Controls.OfType<CheckBox>().First(box => !(box is WindowCheckBox)));
             Assert.True(desk.Get<CheckBox>("checkAll").Checked);
             Assert.True(desk.Box(b).Checked);
-            quick.Close();
+            typeof(Form).GetMethod("OnDeactivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(quick, new object[] { EventArgs.Empty });
+            Assert.True(quick.IsDisposed);
         }
     }
 
