@@ -20,9 +20,6 @@ typedef struct {
 typedef int (*WNDENUMPROC)(intptr_t hwnd, int lParam);
 
 #define WS_THICKFRAME 0x00040000u
-#define WS_MAXIMIZE 0x01000000u
-#define WS_VISIBLE 0x10000000u
-#define WS_MINIMIZE 0x20000000u
 #define SW_SHOWMAXIMIZED 3
 #define SW_MINIMIZE 6
 #define SW_RESTORE 9
@@ -85,11 +82,16 @@ static void SetState(Window w, long state) {
     XChangeProperty(dpy, w, A("WM_STATE"), A("WM_STATE"), 32, PropModeReplace, (unsigned char *)data, 2);
 }
 
+/* The outer rectangle, border included, of a window with these attributes. */
+static void RectOf(const XWindowAttributes *a, RECT *r) {
+    r->left = a->x; r->top = a->y;
+    r->right = a->x + a->width + 2 * a->border_width; r->bottom = a->y + a->height + 2 * a->border_width;
+}
+
 static int Rect(Window w, RECT *r) {
     XWindowAttributes a;
     if (!w || !XGetWindowAttributes(dpy, w, &a)) return 0;
-    r->left = a.x; r->top = a.y;
-    r->right = a.x + a.width + 2 * a.border_width; r->bottom = a.y + a.height + 2 * a.border_width;
+    RectOf(&a, r);
     return 1;
 }
 
@@ -185,22 +187,18 @@ int GetWindowRect(intptr_t hwnd, RECT *rect) {
 int GetWindowInfo(intptr_t hwnd, WINDOWINFO *info) {
     if (!Begin()) return 0;
     Window w = TopLevel(hwnd);
-    if (!Rect(w, &info->rcWindow)) return End(0);
+    XWindowAttributes a;
+    if (!w || !XGetWindowAttributes(dpy, w, &a)) return End(0);
+    RectOf(&a, &info->rcWindow);
     info->rcClient = info->rcWindow;
     /* A popup (override-redirect, such as a tooltip or menu) has no sizing frame, and neither has
        a window whose fixed minimum size equals its maximum size. */
-    XWindowAttributes a;
-    XGetWindowAttributes(dpy, w, &a);
     info->dwStyle = a.override_redirect ? 0 : WS_THICKFRAME;
     XSizeHints hints; long supplied;
     if (XGetWMNormalHints(dpy, w, &hints, &supplied) && (hints.flags & PMinSize) && (hints.flags & PMaxSize)
         && hints.min_width == hints.max_width && hints.min_height == hints.max_height) {
         info->dwStyle = 0;
     }
-    if (Visible(w)) info->dwStyle |= WS_VISIBLE;
-    if (Iconic(w)) info->dwStyle |= WS_MINIMIZE;
-    long saved[4];
-    if (ReadLongs(w, A("_USER32_RESTORE"), XA_CARDINAL, saved, 4) == 4) info->dwStyle |= WS_MAXIMIZE;
     return End(1);
 }
 
@@ -227,6 +225,7 @@ int SetForegroundWindow(intptr_t hwnd) {
    restore maps it and gives the remembered rectangle back. Returns whether it was visible. */
 int ShowWindow(intptr_t hwnd, int command) {
     RECT r;
+    XWindowAttributes a;
     long saved[4];
     if (!Begin()) return 0;
     Window w = TopLevel(hwnd);
@@ -236,13 +235,12 @@ int ShowWindow(intptr_t hwnd, int command) {
     if (command == SW_MINIMIZE) {
         SetState(w, IconicState);
         XUnmapWindow(dpy, w);
-    } else if (command == SW_SHOWMAXIMIZED && Rect(w, &r)) {
+    } else if (command == SW_SHOWMAXIMIZED && w && XGetWindowAttributes(dpy, w, &a)) {
         if (!maximised) {
+            RectOf(&a, &r);
             long keep[4] = { r.left, r.top, r.right - r.left, r.bottom - r.top };
             XChangeProperty(dpy, w, restoreAtom, XA_CARDINAL, 32, PropModeReplace, (unsigned char *)keep, 4);
         }
-        XWindowAttributes a;
-        XGetWindowAttributes(dpy, w, &a);
         SetState(w, NormalState);
         Place(w, 0, 0, WidthOfScreen(a.screen), HeightOfScreen(a.screen));
         XMapRaised(dpy, w);
