@@ -748,6 +748,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         }
         for (int idx = 0; idx < closed.Length; idx++) {
             groupBox1.Controls.Remove(closed[idx]);
+            closed[idx].Dispose();
         }
     }
 
@@ -842,8 +843,16 @@ public sealed class MainForm : System.Windows.Forms.Form {
             Array.Resize(ref previouslyChecked, count);
             previouslyChecked[count - 1] = screenCheck.Checked;
         }
+        Control[] oldControls = new Control[groupBox3.Controls.Count + groupBox7.Controls.Count];
+        groupBox3.Controls.CopyTo(oldControls, 0);
+        groupBox7.Controls.CopyTo(oldControls, groupBox3.Controls.Count);
         groupBox3.Controls.Clear();
         groupBox7.Controls.Clear();
+        // The old boxes and buttons are disposed, or their window handles would pile up with
+        // every rebuild.
+        foreach (Control old in oldControls) {
+            old.Dispose();
+        }
         screenCheckOrder = 0;
         screenButtonOrder = 0;
 

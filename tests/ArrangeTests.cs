@@ -40,8 +40,11 @@ public class ArrangeTests {
             Desk.Click(second);
             Assert.False(first.Checked);
             Assert.True(second.Checked);
+            Button oldButton = (Button)desk.Get<GroupBox>("groupBox3").Controls[0];
             desk.Raise("timer2_Tick");
             Assert.True(((CheckBox)screens.Controls[1]).Checked);
+            // the rebuilt ones replace the old, which let their handles go
+            Assert.True(first.IsDisposed && second.IsDisposed && oldButton.IsDisposed);
             Assert.StartsWith("Screens18697304662", desk.Get<Label>("screenLbl").Text);
         }
     }

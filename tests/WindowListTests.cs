@@ -22,11 +22,13 @@ public class WindowListTests {
             Assert.True(desk.Box(handle).Checked);
             Assert.Equal("Later xterm", desk.Box(later).Text);
 
+            WindowCheckBox listed = desk.Box(handle);
             desk.Terms[0].Kill();
             Desk.Until(() => Desk.Find("Listed xterm") == IntPtr.Zero);
             desk.Tick();
             desk.Tick();
             Assert.DoesNotContain(desk.Boxes, b => b.Handle == handle);
+            Assert.True(listed.IsDisposed);
         }
     }
 
