@@ -242,7 +242,10 @@ public sealed class MainForm : System.Windows.Forms.Form {
         RegistryKey writeKey = NativeMethods.ld(registryPath);
         if (writeKey == null) {
             NativeMethods.bj(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
-            Process.Start(currentVersion);
+            try {
+                Process.Start(currentVersion);
+            } catch (Win32Exception) {
+            }
             return;
         }
 

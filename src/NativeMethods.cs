@@ -51,8 +51,11 @@ internal static class NativeMethods {
         return key.GetValue(name) as string;
     }
 
+    /// <summary>Writes a string value; nothing is written without a key.</summary>
     public static void bj(RegistryKey key, string name, string value) {
-        key.SetValue(name, value);
+        if (key != null) {
+            key.SetValue(name, value);
+        }
     }
 
     /// <summary>Name of the process that owns the window; empty when it is not known.</summary>
