@@ -4,7 +4,7 @@ using System.Drawing;
 /// The program's icon: the blank placeholder icon embedded as Blank.ico.
 /// </summary>
 internal static class IconProvider {
-    public static Icon lk() {
+    public static Icon GetIcon() {
         return new Icon(typeof(IconProvider).Assembly.GetManifestResourceStream("Blank.ico"));
     }
 }

@@ -172,7 +172,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         //Custom stuff
         if (Debugger.IsAttached) {
             this.Text = ResourceStrings.DecodeString(1869730100) + System.Windows.Forms.Application.ProductName + ResourceStrings.DecodeString(1869730082) + System.Windows.Forms.Application.ProductVersion;
-            this.notifyIcon1.Icon = IconProvider.lk();
+            this.notifyIcon1.Icon = IconProvider.GetIcon();
         }
 
         this.Text += ResourceStrings.DecodeString(1869730113);
@@ -232,16 +232,16 @@ public sealed class MainForm : System.Windows.Forms.Form {
         RefreshWins(true);
 
         string registryPath = ResourceStrings.DecodeString(1869729885) + Application.CompanyName + ResourceStrings.DecodeString(1869729901) + Application.ProductName + ResourceStrings.DecodeString(1869729901);
-        RegistryKey readKey = NativeMethods.bk(registryPath);
+        RegistryKey readKey = NativeMethods.OpenKey(registryPath);
         // ToolPath stays empty when the key cannot be read. RunTool then joins its file name to an
         // empty folder.
         if (readKey != null) {
-            ToolPath = NativeMethods.bj(readKey, ResourceStrings.DecodeString(1869729893));
+            ToolPath = NativeMethods.GetValue(readKey, ResourceStrings.DecodeString(1869729893));
         }
 
-        RegistryKey writeKey = NativeMethods.ld(registryPath);
+        RegistryKey writeKey = NativeMethods.CreateKey(registryPath);
         if (writeKey == null) {
-            NativeMethods.bj(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
+            NativeMethods.SetValue(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
             try {
                 Process.Start(currentVersion);
             } catch (Win32Exception) {
@@ -249,9 +249,9 @@ public sealed class MainForm : System.Windows.Forms.Form {
             return;
         }
 
-        string shownVersion = NativeMethods.bj(writeKey, ResourceStrings.DecodeString(1869729906));
+        string shownVersion = NativeMethods.GetValue(writeKey, ResourceStrings.DecodeString(1869729906));
         if (shownVersion != ResourceStrings.DecodeString(1869730926)) {
-            NativeMethods.bj(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
+            NativeMethods.SetValue(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
             // The version page cannot always be opened; the start goes on without it.
             try {
                 Process.Start(currentVersion);
@@ -702,7 +702,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             WindowEventHub hub = new WindowEventHub();
             hub.AddHandler(new WindowEventHub.WindowEventHandler(AddWindow));
             WindowEventHub.WindowProc = new WindowEnumCallback(hub.OnWindowEnumerated);
-            NativeMethods.bj(WindowEventHub.WindowProc, 0);
+            NativeMethods.EnumWindows(WindowEventHub.WindowProc, 0);
             // The tray menu is rebuilt after enumeration so its screen submenus match the current
             // screen buttons.
             BuildContextMenu();
@@ -1000,11 +1000,11 @@ public sealed class MainForm : System.Windows.Forms.Form {
     public void AddWindow(string title, IntPtr handle, Screen screen, bool isActive, string processName) {
         NativeMethods.WindowInfo info = new NativeMethods.WindowInfo();
         // The size field has to be set before the info query, as the native structure requires.
-        info.kt = (uint)Marshal.SizeOf(info);
-        NativeMethods.bj(handle, ref info);
+        info.cbSize = (uint)Marshal.SizeOf(info);
+        NativeMethods.GetWindowInfo(handle, ref info);
         title = ShortenTitle(title);
-        uint sizeFrame = info.kw & 0x40000u;
-        bool minimised = NativeMethods.bl(handle);
+        uint sizeFrame = info.dwStyle & 0x40000u;
+        bool minimised = NativeMethods.IsIconic(handle);
 
         //only windows with a sizing frame are listed
         if (sizeFrame == 0x40000u) {
@@ -1018,7 +1018,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
 
                 // Skipped only when both the title and the process match this form, unless showing
                 // itself has been enabled.
-                if (title != ownTitle || processName != NativeMethods.bj(this.Handle) || cb_ShowSelf.Checked) {
+                if (title != ownTitle || processName != NativeMethods.GetProcessName(this.Handle) || cb_ShowSelf.Checked) {
                     numOfWins++;
                     AddAppName(processName);
                     WindowCheckBox box = new WindowCheckBox();
@@ -1191,10 +1191,10 @@ public sealed class MainForm : System.Windows.Forms.Form {
         int width = allScreens[screenIndex].WorkingArea.Width;
         int height = allScreens[screenIndex].WorkingArea.Height;
         NativeMethods.PlacementInfo rect;
-        NativeMethods.bj(handle, out rect);
-        Screen current = Screen.FromPoint(new Point(rect.jw, rect.jx));
+        NativeMethods.GetWindowRect(handle, out rect);
+        Screen current = Screen.FromPoint(new Point(rect.Left, rect.Top));
 
-        int offsetX = allScreens[ScreenIndexFromName(current.DeviceName)].WorkingArea.Left - rect.jw;
+        int offsetX = allScreens[ScreenIndexFromName(current.DeviceName)].WorkingArea.Left - rect.Left;
         int newX = left - offsetX;
         // A window that would start past the right edge is placed 10 px in from the left instead.
         if (newX > left + width) {
@@ -1204,7 +1204,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             newX = left;
         }
 
-        int offsetY = allScreens[ScreenIndexFromName(current.DeviceName)].WorkingArea.Top - rect.jx;
+        int offsetY = allScreens[ScreenIndexFromName(current.DeviceName)].WorkingArea.Top - rect.Top;
         int newY = top - offsetY;
         if (newY > top + height) {
             newY = top + 10;
@@ -1215,33 +1215,33 @@ public sealed class MainForm : System.Windows.Forms.Form {
 
         // The placement rectangle is stored as edges, so width is right minus left and height is
         // bottom minus top.
-        int newWidth = rect.jy - rect.jw;
+        int newWidth = rect.Right - rect.Left;
         if (newWidth > width) {
             newWidth = width;
         }
-        int newHeight = rect.jz - rect.jx;
+        int newHeight = rect.Bottom - rect.Top;
         if (newHeight > height) {
             newHeight = height;
         }
-        NativeMethods.bj(handle, NativeMethods.bh, newX, newY, newWidth, newHeight, NativeMethods.SetWindowPosFlags.FrameChanged);
+        NativeMethods.SetWindowPos(handle, NativeMethods.HWND_TOP, newX, newY, newWidth, newHeight, NativeMethods.SetWindowPosFlags.FrameChanged);
     }
 
     /// <summary>
-    /// Optional steps before each arrange: checkBox8 applies the bk call to the window, and
+    /// Optional steps before each arrange: checkBox8 brings the window to the front, and
     /// checkBox6 restores it from minimised.
     /// </summary>
     private void UnMinAndMaxIfNeed(IntPtr dHandle) {
         if (checkBox8.Checked) {
-            NativeMethods.bk(dHandle);
+            NativeMethods.SetForegroundWindow(dHandle);
         }
         if (checkBox6.Checked) {
-            NativeMethods.bj(dHandle, NativeMethods.ShowWindowCommand.Restore);
+            NativeMethods.ShowWindow(dHandle, NativeMethods.ShowWindowCommand.Restore);
         }
     }
 
     /// <summary>
-    /// After an arrange, the form is either minimised to the tray (checkBox9) or has the bk call
-    /// applied to its own handle.
+    /// After an arrange, the form is either minimised to the tray (checkBox9) or brought to the
+    /// front.
     /// </summary>
     private void FinishArrange() {
         if (checkBox9.Checked) {
@@ -1250,7 +1250,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             // minimise it.
             Hide();
         } else {
-            NativeMethods.bk(this.Handle);
+            NativeMethods.SetForegroundWindow(this.Handle);
         }
     }
     #endregion
@@ -1281,9 +1281,9 @@ public sealed class MainForm : System.Windows.Forms.Form {
                     // set.
                     if (HowManyShouldMax == 1 && checkBox3.Checked) {
                         MoveWindowToScreen(x.Handle, ScreensIndex);
-                        NativeMethods.bj(x.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
+                        NativeMethods.ShowWindow(x.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
                     } else {
-                        NativeMethods.bj(x.Handle, NativeMethods.bh, Left, y, Width, Height, NativeMethods.SetWindowPosFlags.FrameChanged);
+                        NativeMethods.SetWindowPos(x.Handle, NativeMethods.HWND_TOP, Left, y, Width, Height, NativeMethods.SetWindowPosFlags.FrameChanged);
                     }
                     count++;
                 }
@@ -1334,7 +1334,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                         }
                     }
                     placed++;
-                    NativeMethods.bj(w.Handle, NativeMethods.bh, x, y, cellWidth, cellHeight, NativeMethods.SetWindowPosFlags.FrameChanged);
+                    NativeMethods.SetWindowPos(w.Handle, NativeMethods.HWND_TOP, x, y, cellWidth, cellHeight, NativeMethods.SetWindowPosFlags.FrameChanged);
                 }
             }
         }
@@ -1361,16 +1361,16 @@ public sealed class MainForm : System.Windows.Forms.Form {
                 UnMinAndMaxIfNeed(box.Handle);
                 MoveWindowToScreen(box.Handle, screenIndex);
                 if (radioButton2.Checked) {
-                    NativeMethods.bj(box.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
+                    NativeMethods.ShowWindow(box.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
                 }
                 if (radioButton3.Checked) {
                     // The list is re-enumerated before each minimise, while the loop is still
                     // walking groupBox1.Controls.
                     RefreshWins(false);
-                    NativeMethods.bj(box.Handle, NativeMethods.ShowWindowCommand.Minimize);
+                    NativeMethods.ShowWindow(box.Handle, NativeMethods.ShowWindowCommand.Minimize);
                 }
                 if (radioButton4.Checked) {
-                    NativeMethods.bj(box.Handle, NativeMethods.ShowWindowCommand.Restore);
+                    NativeMethods.ShowWindow(box.Handle, NativeMethods.ShowWindowCommand.Restore);
                 }
             }
         }
@@ -1386,7 +1386,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             if (box.Checked && box.IsActive) {
                 UnMinAndMaxIfNeed(box.Handle);
                 MoveWindowToScreen(box.Handle, screenIndex);
-                NativeMethods.bj(box.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
+                NativeMethods.ShowWindow(box.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
             }
         }
         FinishArrange();
@@ -1403,7 +1403,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                 // The list is re-enumerated before each minimise, while the loop is still walking
                 // groupBox1.Controls.
                 RefreshWins(false);
-                NativeMethods.bj(box.Handle, NativeMethods.ShowWindowCommand.Minimize);
+                NativeMethods.ShowWindow(box.Handle, NativeMethods.ShowWindowCommand.Minimize);
             }
         }
         FinishArrange();
@@ -1417,7 +1417,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             if (box.Checked) {
                 UnMinAndMaxIfNeed(box.Handle);
                 MoveWindowToScreen(box.Handle, screenIndex);
-                NativeMethods.bj(box.Handle, NativeMethods.ShowWindowCommand.Restore);
+                NativeMethods.ShowWindow(box.Handle, NativeMethods.ShowWindowCommand.Restore);
             }
         }
         FinishArrange();
@@ -1430,7 +1430,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             if (box.Checked) {
                 IntPtr zero = new IntPtr(0);
                 //ask the window to close (WM_CLOSE)
-                NativeMethods.bj(box.Handle, 16u, zero, zero);
+                NativeMethods.PostMessage(box.Handle, 16u, zero, zero);
             }
         }
     }
@@ -1756,10 +1756,10 @@ public sealed class MainForm : System.Windows.Forms.Form {
 
     private void quickMenuItem_Click(object sender, EventArgs e) {
         QuickMenuForm quickMenu = new QuickMenuForm();
-        quickMenu.bx(new QuickMenuForm.ClosedAction(QuickMenuClosed));
-        quickMenu.bx(new QuickMenuForm.WindowCheckAction(SetWindowChecked));
-        quickMenu.bx(new QuickMenuForm.SelectAllAction(SetCheckAll));
-        quickMenu.bx(checkAll.Checked);
+        quickMenu.SetClosedAction(new QuickMenuForm.ClosedAction(QuickMenuClosed));
+        quickMenu.SetWindowCheckAction(new QuickMenuForm.WindowCheckAction(SetWindowChecked));
+        quickMenu.SetSelectAllAction(new QuickMenuForm.SelectAllAction(SetCheckAll));
+        quickMenu.SetAllSelected(checkAll.Checked);
 
         // The quick menu gets copies of the boxes, not the boxes themselves. Changes come back
         // through SetWindowChecked and SetCheckAll.
@@ -1775,7 +1775,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             ToolTip tip = new ToolTip();
             tip.SetToolTip(copy, (string)listed.Tag);
             copy.Tag = listed.Tag;
-            quickMenu.bx(copy);
+            quickMenu.AddWindowBox(copy);
         }
         quickMenu.Show();
         quickMenu.Location = new Point(Control.MousePosition.X - quickMenu.Width - 100, Control.MousePosition.Y - quickMenu.Height);
@@ -2321,7 +2321,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
     /// </summary>
     public static void RunTool() {
         try {
-            NativeMethods.bj(ToolPath + ResourceStrings.DecodeString(1869729901) + Strings.GetString(ResourceStrings.DecodeString(1869733239)));
+            NativeMethods.StartProgram(ToolPath + ResourceStrings.DecodeString(1869729901) + Strings.GetString(ResourceStrings.DecodeString(1869733239)));
         } catch { }
     }
     #endregion

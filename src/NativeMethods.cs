@@ -12,15 +12,15 @@ public delegate bool WindowEnumCallback(IntPtr hWnd, int lParam);
 internal static class NativeMethods {
     [StructLayout(LayoutKind.Sequential)]
     public struct PlacementInfo {
-        public int jw, jx, jy, jz;
+        public int Left, Top, Right, Bottom;
     }
 
     [StructLayout(LayoutKind.Sequential)]
     public struct WindowInfo {
-        public uint kt;
-        public PlacementInfo ku, kv;
-        public uint kw, kx, ky, kz, la;
-        public ushort lb, lc;
+        public uint cbSize;
+        public PlacementInfo rcWindow, rcClient;
+        public uint dwStyle, dwExStyle, dwWindowStatus, cxWindowBorders, cyWindowBorders;
+        public ushort atomWindowType, wCreatorVersion;
     }
 
     public enum ShowWindowCommand {
@@ -34,32 +34,32 @@ internal static class NativeMethods {
         FrameChanged = 0x20
     }
 
-    /// <summary>HWND_TOP: SetWindowPos puts the window on top.</summary>
-    public static readonly IntPtr bh = IntPtr.Zero;
+    /// <summary>SetWindowPos puts the window on top.</summary>
+    public static readonly IntPtr HWND_TOP = IntPtr.Zero;
 
     /// <summary>The program's key under the current user, read-only; null when absent.</summary>
-    public static RegistryKey bk(string path) {
+    public static RegistryKey OpenKey(string path) {
         return Registry.CurrentUser.OpenSubKey(path);
     }
 
     /// <summary>The same key opened, or created, for writing.</summary>
-    public static RegistryKey ld(string path) {
+    public static RegistryKey CreateKey(string path) {
         return Registry.CurrentUser.CreateSubKey(path);
     }
 
-    public static string bj(RegistryKey key, string name) {
+    public static string GetValue(RegistryKey key, string name) {
         return key.GetValue(name) as string;
     }
 
     /// <summary>Writes a string value; nothing is written without a key.</summary>
-    public static void bj(RegistryKey key, string name, string value) {
+    public static void SetValue(RegistryKey key, string name, string value) {
         if (key != null) {
             key.SetValue(name, value);
         }
     }
 
     /// <summary>Name of the process that owns the window; empty when it is not known.</summary>
-    public static string bj(IntPtr hWnd) {
+    public static string GetProcessName(IntPtr hWnd) {
         uint processId;
         GetWindowThreadProcessId(hWnd, out processId);
         try {
@@ -70,33 +70,33 @@ internal static class NativeMethods {
     }
 
     /// <summary>Starts the program at that path.</summary>
-    public static void bj(string path) {
+    public static void StartProgram(string path) {
         Process.Start(path);
     }
 
-    [DllImport("user32.dll", EntryPoint = "EnumWindows")]
-    public static extern bool bj(WindowEnumCallback proc, int lParam);
+    [DllImport("user32.dll")]
+    public static extern bool EnumWindows(WindowEnumCallback proc, int lParam);
 
-    [DllImport("user32.dll", EntryPoint = "GetWindowInfo")]
-    public static extern bool bj(IntPtr hWnd, ref WindowInfo info);
+    [DllImport("user32.dll")]
+    public static extern bool GetWindowInfo(IntPtr hWnd, ref WindowInfo info);
 
-    [DllImport("user32.dll", EntryPoint = "IsIconic")]
-    public static extern bool bl(IntPtr hWnd);
+    [DllImport("user32.dll")]
+    public static extern bool IsIconic(IntPtr hWnd);
 
-    [DllImport("user32.dll", EntryPoint = "GetWindowRect")]
-    public static extern bool bj(IntPtr hWnd, out PlacementInfo rect);
+    [DllImport("user32.dll")]
+    public static extern bool GetWindowRect(IntPtr hWnd, out PlacementInfo rect);
 
-    [DllImport("user32.dll", EntryPoint = "SetWindowPos")]
-    public static extern bool bj(IntPtr hWnd, IntPtr insertAfter, int x, int y, int width, int height, SetWindowPosFlags flags);
+    [DllImport("user32.dll")]
+    public static extern bool SetWindowPos(IntPtr hWnd, IntPtr insertAfter, int x, int y, int width, int height, SetWindowPosFlags flags);
 
-    [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
-    public static extern bool bk(IntPtr hWnd);
+    [DllImport("user32.dll")]
+    public static extern bool SetForegroundWindow(IntPtr hWnd);
 
-    [DllImport("user32.dll", EntryPoint = "ShowWindow")]
-    public static extern bool bj(IntPtr hWnd, ShowWindowCommand command);
+    [DllImport("user32.dll")]
+    public static extern bool ShowWindow(IntPtr hWnd, ShowWindowCommand command);
 
-    [DllImport("user32.dll", EntryPoint = "PostMessage")]
-    public static extern bool bj(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+    [DllImport("user32.dll")]
+    public static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
     [DllImport("user32.dll")]
     public static extern bool IsWindowVisible(IntPtr hWnd);

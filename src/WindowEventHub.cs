@@ -26,9 +26,9 @@ public class WindowEventHub {
             StringBuilder title = new StringBuilder(512);
             if (NativeMethods.GetWindowText(hWnd, title, title.Capacity) > 0 && handlers != null) {
                 NativeMethods.PlacementInfo rect;
-                NativeMethods.bj(hWnd, out rect);
-                Screen screen = Screen.FromRectangle(Rectangle.FromLTRB(rect.jw, rect.jx, rect.jy, rect.jz));
-                handlers(title.ToString(), hWnd, screen, NativeMethods.IsWindowEnabled(hWnd), NativeMethods.bj(hWnd));
+                NativeMethods.GetWindowRect(hWnd, out rect);
+                Screen screen = Screen.FromRectangle(Rectangle.FromLTRB(rect.Left, rect.Top, rect.Right, rect.Bottom));
+                handlers(title.ToString(), hWnd, screen, NativeMethods.IsWindowEnabled(hWnd), NativeMethods.GetProcessName(hWnd));
             }
         }
         return true;

@@ -10,7 +10,7 @@ public class ArrangeTests {
 
     private static Rectangle Bounds(IntPtr handle) {
         NativeMethods.PlacementInfo r = Desk.Rect(handle);
-        return Rectangle.FromLTRB(r.jw, r.jx, r.jy, r.jz);
+        return Rectangle.FromLTRB(r.Left, r.Top, r.Right, r.Bottom);
     }
 
     [Fact]
@@ -109,7 +109,7 @@ public class ArrangeTests {
             desk.Raise("leftBtn_Click");
             Assert.Equal(before, Bounds(a));
             desk.Raise("middleBtn_Click");
-            Assert.True(NativeMethods.bl(a));
+            Assert.True(NativeMethods.IsIconic(a));
         }
     }
 
@@ -129,7 +129,7 @@ public class ArrangeTests {
     public void MoveToScreen_KeepsTheOffsetCapsTheSizeThenAppliesTheChoice() {
         using (Desk desk = new Desk()) {
             IntPtr a = desk.Term("Move xterm");
-            NativeMethods.bj(a, NativeMethods.bh, 150, 120, 1100, 900, NativeMethods.SetWindowPosFlags.FrameChanged);
+            NativeMethods.SetWindowPos(a, NativeMethods.HWND_TOP, 150, 120, 1100, 900, NativeMethods.SetWindowPosFlags.FrameChanged);
             desk.Start();
             desk.Box(a).Checked = true;
             Control[] buttons = desk.Get<GroupBox>("groupBox3").Controls.Cast<Control>().ToArray();
@@ -138,7 +138,7 @@ public class ArrangeTests {
             Assert.Equal(new Rectangle(second.Left + 150, second.Top + 120, second.Width, second.Height), Bounds(a));
             desk.Get<RadioButton>("radioButton3").Checked = true;
             desk.Call("ScreenButton_Click", buttons[0], EventArgs.Empty);
-            Assert.True(NativeMethods.bl(a));
+            Assert.True(NativeMethods.IsIconic(a));
         }
     }
 
@@ -147,11 +147,11 @@ public class ArrangeTests {
         using (Desk desk = new Desk()) {
             Settings.Default.ListIfMini = Settings.Default.RestIfMini = Settings.Default.MiniAfter = true;
             IntPtr a = desk.Term("Restored xterm");
-            NativeMethods.bj(a, NativeMethods.ShowWindowCommand.Minimize);
+            NativeMethods.ShowWindow(a, NativeMethods.ShowWindowCommand.Minimize);
             desk.Start();
             desk.Box(a).Checked = true;
             desk.Raise("bRigOfCur_Click");
-            Assert.False(NativeMethods.bl(a));
+            Assert.False(NativeMethods.IsIconic(a));
             Assert.False(desk.Form.Visible);
         }
     }
@@ -175,7 +175,7 @@ public class ArrangeTests {
         WindowEventHub hub = new WindowEventHub();
         hub.AddHandler((text, handle, screen, isActive, processName) => titles.Add(text));
         WindowEventHub.WindowProc = hub.OnWindowEnumerated;
-        NativeMethods.bj(WindowEventHub.WindowProc, 0);
+        NativeMethods.EnumWindows(WindowEventHub.WindowProc, 0);
         return titles.ToArray();
     }
 }

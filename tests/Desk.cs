@@ -52,7 +52,7 @@ internal sealed class Desk : IDisposable {
             }
         });
         WindowEventHub.WindowProc = hub.OnWindowEnumerated;
-        NativeMethods.bj(WindowEventHub.WindowProc, 0);
+        NativeMethods.EnumWindows(WindowEventHub.WindowProc, 0);
         return found;
     }
 
@@ -104,7 +104,7 @@ internal sealed class Desk : IDisposable {
 
     public static NativeMethods.PlacementInfo Rect(IntPtr handle) {
         NativeMethods.PlacementInfo rect;
-        NativeMethods.bj(handle, out rect);
+        NativeMethods.GetWindowRect(handle, out rect);
         return rect;
     }
 

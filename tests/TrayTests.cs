@@ -28,7 +28,7 @@ public class TrayTests {
             Assert.EndsWith("18697300821" + "1869730090" + "window checked", desk.Get<NotifyIcon>("notifyIcon1").Text);
 
             desk.TrayItem("Maximise").MenuItems[1].PerformClick();
-            Assert.Equal(Screen.AllScreens[0].Bounds.Size, new Size(Desk.Rect(a).jy, Desk.Rect(a).jz));
+            Assert.Equal(Screen.AllScreens[0].Bounds.Size, new Size(Desk.Rect(a).Right, Desk.Rect(a).Bottom));
             Assert.All(desk.Get<GroupBox>("groupBox7").Controls.Cast<CheckBox>(), box => Assert.False(box.Checked));
             desk.Raise("notifyIcon1_DoubleClick");
             desk.TrayItem("Settings").PerformClick();
@@ -60,7 +60,7 @@ public class TrayTests {
     public void Keys_DigitsToggleWindowsAndScreensMoveAndFunctionKeysPickTabs() {
         using (Desk desk = new Desk()) {
             IntPtr a = desk.Term("Key xterm");
-            NativeMethods.bj(a, NativeMethods.bh, 150, 120, 1100, 900, NativeMethods.SetWindowPosFlags.FrameChanged);
+            NativeMethods.SetWindowPos(a, NativeMethods.HWND_TOP, 150, 120, 1100, 900, NativeMethods.SetWindowPosFlags.FrameChanged);
             desk.Start();
             WindowCheckBox first = desk.Boxes.Single(box => box.Order == 1);
             desk.Key(Keys.D1);
@@ -73,7 +73,7 @@ public class TrayTests {
             Assert.False(screens[1].Checked);
             Assert.Equal(a, first.Handle);
             desk.Key(Keys.Control | Keys.D2);
-            Assert.Equal(Screen.AllScreens[1].WorkingArea.Width, Desk.Rect(a).jy - Desk.Rect(a).jw);
+            Assert.Equal(Screen.AllScreens[1].WorkingArea.Width, Desk.Rect(a).Right - Desk.Rect(a).Left);
             desk.Key(Keys.F4);
             Assert.All(desk.Boxes, box => Assert.True(box.Checked));
 

@@ -37,7 +37,7 @@ public class WindowListTests {
         using (Desk desk = new Desk()) {
             IntPtr longOne = desk.Term(new string('t', 75));
             IntPtr minimised = desk.Term("Minimised xterm");
-            NativeMethods.bj(minimised, NativeMethods.ShowWindowCommand.Minimize);
+            NativeMethods.ShowWindow(minimised, NativeMethods.ShowWindowCommand.Minimize);
             desk.Start();
             Assert.Equal(new string('t', 60) + "1869730383", desk.Box(longOne).Text);
             Assert.DoesNotContain(desk.Boxes, b => b.Handle == minimised);
