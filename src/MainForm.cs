@@ -2179,116 +2179,101 @@ public sealed class MainForm : System.Windows.Forms.Form {
             if (!CascadeNumTxt.Focused) {
                 if (e.Shift) {
                     //select a screen
-                    int count = 1;
-                    int i = (int)e.KeyCode;
-                    i = i - 48;
+                    int i = e.KeyCode - Keys.D0;
                     if (i == 0) {
                         i = 10;
                     }
 
                     foreach (Control c in groupBox7.Controls) {
                         WindowCheckBox b = (WindowCheckBox)c;
-                        int selectedNum = b.Order;
-
-                        if (i == int.Parse(selectedNum.ToString())) {
+                        if (i == b.Order) {
                             b.Checked = !b.Checked;
                         } else {
                             b.Checked = false;
                         }
-                        count++;
                     }
                 } else if (e.Control) {
                     //move to a screen
-                    int count = 1;
-                    int i = (int)e.KeyCode;
-                    i = i - 48;
+                    int i = e.KeyCode - Keys.D0;
                     if (i == 0) {
                         i = 10;
                     }
                     foreach (Control c in groupBox3.Controls) {
                         TaggedButton Rb = (TaggedButton)c;
-                        int screenIndice = Rb.Index;
-
-                        if (i == int.Parse(screenIndice.ToString())) {
+                        if (i == Rb.Index) {
                             ScreenButton_Click(Rb, new EventArgs());
                         }
-
-                        count++;
                     }
                 } else {
                     //toggle a window
-                    int count = 1;
-                    int i = (int)e.KeyCode;
-                    i = i - 48;
+                    int i = e.KeyCode - Keys.D0;
                     if (i == 0) {
                         i = 10;
                     }
                     foreach (Control c in groupBox1.Controls) {
                         WindowCheckBox Cb = (WindowCheckBox)c;
-                        int cindex = Cb.Order;
-                        if (i == int.Parse(cindex.ToString())) {
+                        if (i == Cb.Order) {
                             Cb.Checked = !Cb.Checked;
                         }
-                        count++;
                     }
                 }
                 e.Handled = true;
             }
         } else {
-            switch ((int)e.KeyCode) {
-                case 112://F1 - run the tool
+            switch (e.KeyCode) {
+                case Keys.F1: //run the tool
                     e.Handled = true;
                     RunTool();
                     break;
-                case 113://F2 - Minimise Self
+                case Keys.F2: //Minimise Self
                     e.Handled = true;
                     // Close hides the form here because exitRequested is not set.
                     Close();
                     break;
-                case 114://F3 - Exit
+                case Keys.F3: //Exit
                     e.Handled = true;
                     exitRequested = true;
                     Close();
                     break;
-                case 115://F4 - toggle all windows
+                case Keys.F4: //toggle all windows
                     checkAll.Checked = !checkAll.Checked;
                     break;
-                case 116://F5 - go to windows Tab
+                case Keys.F5: //go to windows Tab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = configTab;
                     e.Handled = true;
                     break;
-                case 117://F6 - go to screens Tab
+                case Keys.F6: //go to screens Tab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = settingsTab;
                     e.Handled = true;
                     break;
-                case 118://F7 - go to settings Tab
+                case Keys.F7: //go to settings Tab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = displayTab;
                     e.Handled = true;
                     break;
-                case 119://F8 - go to display information Tab
+                case Keys.F8: //go to display information Tab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = tabPage1;
                     e.Handled = true;
                     break;
-                case 120://F9 - select AboutTab
+                case Keys.F9: //select AboutTab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
                     tabControl1.SelectedTab = AboutTab;
                     e.Handled = true;
                     break;
-                case 121://F10 - select next tab (and select first tab if last tab)
+                case Keys.F10: //select next tab (and select first tab if last tab)
                     int NextTab = tabControl1.SelectedIndex;
                     if (!e.Shift) {
                         NextTab = NextTab + 1;
