@@ -34,11 +34,11 @@ public sealed class MainForm : System.Windows.Forms.Form {
     private GroupBox groupBox1;
     private CheckBox checkAll;
     private NotifyIcon notifyIcon1;
-    private TabPage tabPage1;
-    private Label label1;
-    private Label aboveLbl;
-    private Label screenLbl;
     private TabPage displayTab;
+    private Label topLbl;
+    private Label leftLbl;
+    private Label screenLbl;
+    private TabPage settingsTab;
     private GroupBox groupBox2;
     private CheckBox checkBox1;
     private Label label5;
@@ -51,9 +51,9 @@ public sealed class MainForm : System.Windows.Forms.Form {
     private CheckBox checkBox7;
     private CheckBox checkBox8;
     private CheckBox checkBox9;
-    private TabPage settingsTab;
+    private TabPage screensTab;
     private GroupBox groupBox3;
-    private TabPage configTab;
+    private TabPage windowsTab;
     private GroupBox groupBox4;
     private Button rightBtn;
     private Button leftBtn;
@@ -76,7 +76,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
     private RadioButton radioButton3;
     private RadioButton radioButton2;
     private RadioButton radioButton1;
-    private Label email;
+    private Label productLbl;
     private Button rightBtnB;
     private System.Windows.Forms.Timer timer1;
     private System.Windows.Forms.Timer timer2;
@@ -168,7 +168,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         prevWidth = this.Width;
         this.Text = System.Windows.Forms.Application.ProductName;
         version.Text += ResourceStrings.DecodeString(1869730090) + Application.CompanyName;
-        email.Text = Application.ProductName + ResourceStrings.DecodeString(1869730082) + Application.ProductVersion;
+        productLbl.Text = Application.ProductName + ResourceStrings.DecodeString(1869730082) + Application.ProductVersion;
         //Custom stuff
         if (Debugger.IsAttached) {
             this.Text = ResourceStrings.DecodeString(1869730100) + System.Windows.Forms.Application.ProductName + ResourceStrings.DecodeString(1869730082) + System.Windows.Forms.Application.ProductVersion;
@@ -176,7 +176,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         }
 
         this.Text += ResourceStrings.DecodeString(1869730113);
-        email.Text += ResourceStrings.DecodeString(1869730113);
+        productLbl.Text += ResourceStrings.DecodeString(1869730113);
         infoLbl.Text = ResourceStrings.DecodeString(1869730158) + System.Environment.NewLine + ResourceStrings.DecodeString(1869729935) + System.Environment.NewLine + ResourceStrings.DecodeString(1869729954) + System.Environment.NewLine + ResourceStrings.DecodeString(1869730003);
 
         bTopOfCur.Enabled = false;
@@ -276,11 +276,11 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.groupBox1 = new GroupBox();
         this.checkAll = new CheckBox();
         this.notifyIcon1 = new NotifyIcon(this.components);
-        this.tabPage1 = new TabPage();
-        this.label1 = new Label();
-        this.aboveLbl = new Label();
-        this.screenLbl = new Label();
         this.displayTab = new TabPage();
+        this.topLbl = new Label();
+        this.leftLbl = new Label();
+        this.screenLbl = new Label();
+        this.settingsTab = new TabPage();
         this.groupBox2 = new GroupBox();
         this.checkBox1 = new CheckBox();
         this.label5 = new Label();
@@ -293,14 +293,14 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.checkBox7 = new CheckBox();
         this.checkBox8 = new CheckBox();
         this.checkBox9 = new CheckBox();
-        this.settingsTab = new TabPage();
+        this.screensTab = new TabPage();
         this.groupBox10 = new GroupBox();
         this.radioButton1 = new RadioButton();
         this.radioButton4 = new RadioButton();
         this.radioButton3 = new RadioButton();
         this.radioButton2 = new RadioButton();
         this.groupBox3 = new GroupBox();
-        this.configTab = new TabPage();
+        this.windowsTab = new TabPage();
         this.rightBtnB = new Button();
         this.exitBtn = new Button();
         this.groupBox4 = new GroupBox();
@@ -316,18 +316,18 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.groupBox7 = new GroupBox();
         this.tabControl1 = new TabControl();
         this.AboutTab = new TabPage();
-        this.email = new Label();
+        this.productLbl = new Label();
         this.infoLbl = new Label();
         this.webpage = new LinkLabel();
         this.version = new Label();
         this.timer1 = new System.Windows.Forms.Timer(this.components);
         this.timer2 = new System.Windows.Forms.Timer(this.components);
-        this.tabPage1.SuspendLayout();
         this.displayTab.SuspendLayout();
-        this.groupBox2.SuspendLayout();
         this.settingsTab.SuspendLayout();
+        this.groupBox2.SuspendLayout();
+        this.screensTab.SuspendLayout();
         this.groupBox10.SuspendLayout();
-        this.configTab.SuspendLayout();
+        this.windowsTab.SuspendLayout();
         this.groupBox4.SuspendLayout();
         this.groupBox6.SuspendLayout();
         this.tabControl1.SuspendLayout();
@@ -349,26 +349,26 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.notifyIcon1.MouseDown += new MouseEventHandler(this.notifyIcon1_MouseDown);
         this.notifyIcon1.MouseMove += new MouseEventHandler(this.notifyIcon1_MouseMove);
 
-        resources.ApplyResources(this.tabPage1, ResourceStrings.DecodeString(1869731817));
-        this.tabPage1.BackColor = SystemColors.Control;
-        this.tabPage1.Controls.Add(this.label1);
-        this.tabPage1.Controls.Add(this.aboveLbl);
-        this.tabPage1.Controls.Add(this.screenLbl);
-        this.tabPage1.Name = ResourceStrings.DecodeString(1869731817);
+        resources.ApplyResources(this.displayTab, ResourceStrings.DecodeString(1869731817));
+        this.displayTab.BackColor = SystemColors.Control;
+        this.displayTab.Controls.Add(this.topLbl);
+        this.displayTab.Controls.Add(this.leftLbl);
+        this.displayTab.Controls.Add(this.screenLbl);
+        this.displayTab.Name = ResourceStrings.DecodeString(1869731817);
 
-        resources.ApplyResources(this.label1, ResourceStrings.DecodeString(1869731838));
-        this.label1.Name = ResourceStrings.DecodeString(1869731838);
+        resources.ApplyResources(this.topLbl, ResourceStrings.DecodeString(1869731838));
+        this.topLbl.Name = ResourceStrings.DecodeString(1869731838);
 
-        resources.ApplyResources(this.aboveLbl, ResourceStrings.DecodeString(1869731597));
-        this.aboveLbl.Name = ResourceStrings.DecodeString(1869731597);
+        resources.ApplyResources(this.leftLbl, ResourceStrings.DecodeString(1869731597));
+        this.leftLbl.Name = ResourceStrings.DecodeString(1869731597);
 
         resources.ApplyResources(this.screenLbl, ResourceStrings.DecodeString(1869731230));
         this.screenLbl.Name = ResourceStrings.DecodeString(1869731230);
 
-        resources.ApplyResources(this.displayTab, ResourceStrings.DecodeString(1869731584));
-        this.displayTab.BackColor = SystemColors.Control;
-        this.displayTab.Controls.Add(this.groupBox2);
-        this.displayTab.Name = ResourceStrings.DecodeString(1869731584);
+        resources.ApplyResources(this.settingsTab, ResourceStrings.DecodeString(1869731584));
+        this.settingsTab.BackColor = SystemColors.Control;
+        this.settingsTab.Controls.Add(this.groupBox2);
+        this.settingsTab.Name = ResourceStrings.DecodeString(1869731584);
 
         this.groupBox2.BackColor = SystemColors.Control;
         this.groupBox2.Controls.Add(this.checkBox1);
@@ -438,11 +438,11 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.checkBox9.UseVisualStyleBackColor = true;
         this.checkBox9.CheckedChanged += new EventHandler(this.checkBox9_CheckedChanged);
 
-        resources.ApplyResources(this.settingsTab, ResourceStrings.DecodeString(1869731526));
-        this.settingsTab.BackColor = SystemColors.Control;
-        this.settingsTab.Controls.Add(this.groupBox10);
-        this.settingsTab.Controls.Add(this.groupBox3);
-        this.settingsTab.Name = ResourceStrings.DecodeString(1869731526);
+        resources.ApplyResources(this.screensTab, ResourceStrings.DecodeString(1869731526));
+        this.screensTab.BackColor = SystemColors.Control;
+        this.screensTab.Controls.Add(this.groupBox10);
+        this.screensTab.Controls.Add(this.groupBox3);
+        this.screensTab.Name = ResourceStrings.DecodeString(1869731526);
 
         this.groupBox10.Controls.Add(this.radioButton1);
         this.groupBox10.Controls.Add(this.radioButton4);
@@ -476,14 +476,14 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.groupBox3.Name = ResourceStrings.DecodeString(1869731387);
         this.groupBox3.TabStop = false;
 
-        resources.ApplyResources(this.configTab, ResourceStrings.DecodeString(1869731403));
-        this.configTab.BackColor = SystemColors.Control;
-        this.configTab.Controls.Add(this.rightBtnB);
-        this.configTab.Controls.Add(this.exitBtn);
-        this.configTab.Controls.Add(this.groupBox4);
-        this.configTab.Controls.Add(this.groupBox6);
-        this.configTab.Controls.Add(this.groupBox7);
-        this.configTab.Name = ResourceStrings.DecodeString(1869731403);
+        resources.ApplyResources(this.windowsTab, ResourceStrings.DecodeString(1869731403));
+        this.windowsTab.BackColor = SystemColors.Control;
+        this.windowsTab.Controls.Add(this.rightBtnB);
+        this.windowsTab.Controls.Add(this.exitBtn);
+        this.windowsTab.Controls.Add(this.groupBox4);
+        this.windowsTab.Controls.Add(this.groupBox6);
+        this.windowsTab.Controls.Add(this.groupBox7);
+        this.windowsTab.Name = ResourceStrings.DecodeString(1869731403);
 
         resources.ApplyResources(this.rightBtnB, ResourceStrings.DecodeString(1869731416));
         this.rightBtnB.Name = ResourceStrings.DecodeString(1869731416);
@@ -555,25 +555,25 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.groupBox7.Name = ResourceStrings.DecodeString(1869730225);
         this.groupBox7.TabStop = false;
 
-        this.tabControl1.Controls.Add(this.configTab);
+        this.tabControl1.Controls.Add(this.windowsTab);
+        this.tabControl1.Controls.Add(this.screensTab);
         this.tabControl1.Controls.Add(this.settingsTab);
         this.tabControl1.Controls.Add(this.displayTab);
-        this.tabControl1.Controls.Add(this.tabPage1);
         this.tabControl1.Controls.Add(this.AboutTab);
         resources.ApplyResources(this.tabControl1, ResourceStrings.DecodeString(1869730241));
         this.tabControl1.Name = ResourceStrings.DecodeString(1869730241);
         this.tabControl1.SelectedIndex = 0;
 
         this.AboutTab.BackColor = SystemColors.Control;
-        this.AboutTab.Controls.Add(this.email);
+        this.AboutTab.Controls.Add(this.productLbl);
         this.AboutTab.Controls.Add(this.infoLbl);
         this.AboutTab.Controls.Add(this.webpage);
         this.AboutTab.Controls.Add(this.version);
         resources.ApplyResources(this.AboutTab, ResourceStrings.DecodeString(1869730259));
         this.AboutTab.Name = ResourceStrings.DecodeString(1869730259);
 
-        resources.ApplyResources(this.email, ResourceStrings.DecodeString(1869730272));
-        this.email.Name = ResourceStrings.DecodeString(1869730272);
+        resources.ApplyResources(this.productLbl, ResourceStrings.DecodeString(1869730272));
+        this.productLbl.Name = ResourceStrings.DecodeString(1869730272);
 
         resources.ApplyResources(this.infoLbl, ResourceStrings.DecodeString(1869730295));
         this.infoLbl.Name = ResourceStrings.DecodeString(1869730295);
@@ -606,17 +606,17 @@ public sealed class MainForm : System.Windows.Forms.Form {
         this.Shown += new EventHandler(this.MainForm_Shown);
         this.KeyDown += new KeyEventHandler(this.MainForm_KeyDown);
         this.Move += new EventHandler(this.MainForm_Move);
-        this.tabPage1.ResumeLayout(false);
-        this.tabPage1.PerformLayout();
         this.displayTab.ResumeLayout(false);
+        this.displayTab.PerformLayout();
+        this.settingsTab.ResumeLayout(false);
         this.groupBox2.ResumeLayout(false);
         this.groupBox2.PerformLayout();
-        this.settingsTab.ResumeLayout(false);
-        this.settingsTab.PerformLayout();
+        this.screensTab.ResumeLayout(false);
+        this.screensTab.PerformLayout();
         this.groupBox10.ResumeLayout(false);
         this.groupBox10.PerformLayout();
-        this.configTab.ResumeLayout(false);
-        this.configTab.PerformLayout();
+        this.windowsTab.ResumeLayout(false);
+        this.windowsTab.PerformLayout();
         this.groupBox4.ResumeLayout(false);
         this.groupBox6.ResumeLayout(false);
         this.tabControl1.ResumeLayout(false);
@@ -1964,14 +1964,14 @@ public sealed class MainForm : System.Windows.Forms.Form {
         if (!Visible) {
             notifyIcon1_DoubleClick(this, new EventArgs());
         }
-        tabControl1.SelectedTab = configTab;
+        tabControl1.SelectedTab = windowsTab;
     }
 
     private void settingsTabMenuItem_Click(object sender, EventArgs e) {
         if (!Visible) {
             notifyIcon1_DoubleClick(this, new EventArgs());
         }
-        tabControl1.SelectedTab = displayTab;
+        tabControl1.SelectedTab = settingsTab;
     }
 
     private void exitMenuItem_Click(object sender, EventArgs e) {
@@ -2081,8 +2081,8 @@ public sealed class MainForm : System.Windows.Forms.Form {
     private void MainForm_Move(object sender, EventArgs e) {
         setScreensIndex();
 
-        aboveLbl.Text = ResourceStrings.DecodeString(1869733180) + this.Left;
-        label1.Text = ResourceStrings.DecodeString(1869733175) + this.Top;
+        leftLbl.Text = ResourceStrings.DecodeString(1869733180) + this.Left;
+        topLbl.Text = ResourceStrings.DecodeString(1869733175) + this.Top;
 
         if (WindowState == FormWindowState.Normal) {
 
@@ -2242,28 +2242,28 @@ public sealed class MainForm : System.Windows.Forms.Form {
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
-                    tabControl1.SelectedTab = configTab;
+                    tabControl1.SelectedTab = windowsTab;
                     e.Handled = true;
                     break;
                 case Keys.F6: //go to screens Tab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
-                    tabControl1.SelectedTab = settingsTab;
+                    tabControl1.SelectedTab = screensTab;
                     e.Handled = true;
                     break;
                 case Keys.F7: //go to settings Tab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
-                    tabControl1.SelectedTab = displayTab;
+                    tabControl1.SelectedTab = settingsTab;
                     e.Handled = true;
                     break;
                 case Keys.F8: //go to display information Tab
                     if (!Visible) {
                         notifyIcon1_DoubleClick(this, new EventArgs());
                     }
-                    tabControl1.SelectedTab = tabPage1;
+                    tabControl1.SelectedTab = displayTab;
                     e.Handled = true;
                     break;
                 case Keys.F9: //select AboutTab

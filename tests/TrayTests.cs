@@ -33,7 +33,7 @@ public class TrayTests {
             desk.Raise("notifyIcon1_DoubleClick");
             desk.TrayItem("Settings").PerformClick();
             Assert.True(desk.Form.Visible);
-            Assert.Same(desk.Get<TabPage>("displayTab"), desk.Get<TabControl>("tabControl1").SelectedTab);
+            Assert.Same(desk.Get<TabPage>("settingsTab"), desk.Get<TabControl>("tabControl1").SelectedTab);
         }
     }
 
@@ -79,7 +79,7 @@ public class TrayTests {
 
             TabControl tabs = desk.Get<TabControl>("tabControl1");
             desk.Key(Keys.F8);
-            Assert.Same(desk.Get<TabPage>("tabPage1"), tabs.SelectedTab);
+            Assert.Same(desk.Get<TabPage>("displayTab"), tabs.SelectedTab);
             desk.Key(Keys.F10);
             Assert.Same(desk.Get<TabPage>("AboutTab"), tabs.SelectedTab);
             desk.Key(Keys.F10);
@@ -115,11 +115,11 @@ public class TrayTests {
         using (Desk desk = new Desk()) {
             desk.Start();
             Assert.Equal("By1869730090" + Application.CompanyName, desk.Get<Label>("version").Text);
-            Assert.Equal(Application.ProductName + "1869730082" + Application.ProductVersion + "1869730113", desk.Get<Label>("email").Text);
+            Assert.Equal(Application.ProductName + "1869730082" + Application.ProductVersion + "1869730113", desk.Get<Label>("productLbl").Text);
             Assert.Equal("1869733100", desk.Get<LinkLabel>("webpage").Text);
             desk.Form.Location = new Point(40, 50);
-            Assert.Equal("186973318040", desk.Get<Label>("aboveLbl").Text);
-            Assert.Equal("186973317550", desk.Get<Label>("label1").Text);
+            Assert.Equal("186973318040", desk.Get<Label>("leftLbl").Text);
+            Assert.Equal("186973317550", desk.Get<Label>("topLbl").Text);
         }
     }
 
