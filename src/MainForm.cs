@@ -100,7 +100,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
     /// Handles found by the latest enumeration. RemoveClosedWindows compares the list against it to
     /// drop windows that have gone.
     /// </summary>
-    private IntPtr[] prevControls;
+    private IntPtr[] prevHandles;
     private Color[] appColours;
     private int numOfAppNames;
     private string[] appNames;
@@ -121,7 +121,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
     /// Bit mask of checked screen boxes, written by SaveScreenSelection and read by
     /// RestoreScreenSelection.
     /// </summary>
-    private int stateChanged;
+    private int savedScreenSelection;
     /// <summary>
     /// Set by the point-on-screen menu path. ArrangeWindowsGrid consumes it and resets it once the
     /// selection has been restored.
@@ -727,7 +727,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
     }
 
     /// <summary>
-    /// Removes boxes whose handle was not seen in the previous enumeration (prevControls). Removal
+    /// Removes boxes whose handle was not seen in the previous enumeration (prevHandles). Removal
     /// is done after the loop because the collection cannot change while it is being enumerated.
     /// </summary>
     private void RemoveClosedWindows() {
@@ -739,7 +739,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             // the live list.
             for (int idx = 0; idx < numOfHandles; idx++) {
                 WindowCheckBox box = (WindowCheckBox)c;
-                if (prevControls[idx] == box.Handle) {
+                if (prevHandles[idx] == box.Handle) {
                     found = true;
                 }
             }
@@ -942,7 +942,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         Button button = (Button)sender;
         // Tag holds the one-based screen number, so it is converted to the zero-based index that
         // MoveCheckedToScreen expects.
-        MoveCheckedToScreen(int.Parse(button.Tag.ToString()) - 1);
+        MoveCheckedToScreen((int)button.Tag - 1);
     }
     #endregion
 
@@ -1025,10 +1025,10 @@ public sealed class MainForm : System.Windows.Forms.Form {
                     box.Click += new EventHandler(WindowCheck_Click);
                     box.Handle = handle;
                     numOfHandles++;
-                    Array.Resize(ref prevControls, numOfHandles);
+                    Array.Resize(ref prevHandles, numOfHandles);
                     // Every accepted handle is recorded, so the next remembering refresh keeps its
                     // box.
-                    prevControls[numOfHandles - 1] = handle;
+                    prevHandles[numOfHandles - 1] = handle;
                     if (WasWindowChecked(handle)) {
                         box.Checked = true;
                     }
@@ -1151,22 +1151,22 @@ public sealed class MainForm : System.Windows.Forms.Form {
     /// nothing checked, the result is 0.
     /// </summary>
     private int ScreenChoiceIdx() {
-        bool LargeIdx = false;
+        bool screenChosen = false;
         int ScreensIndex = 0;
         if (numOfScreens > 0) {
             foreach (Control c in groupBox7.Controls) {
                 WindowCheckBox b = (WindowCheckBox)c;
                 if (b.Checked) {
                     ScreensIndex = b.Level;
-                    LargeIdx = true;
+                    screenChosen = true;
                 }
             }
         }
         if (ScreensIndex > Screen.AllScreens.Length - 1) {
-            LargeIdx = true;
+            screenChosen = true;
             ScreensIndex = 0;
         }
-        if (!LargeIdx) {
+        if (!screenChosen) {
             foreach (Control c in groupBox1.Controls) {
                 WindowCheckBox Cb = (WindowCheckBox)c;
                 if (Cb.Checked) {
@@ -1264,26 +1264,26 @@ public sealed class MainForm : System.Windows.Forms.Form {
     private void bRigOfCur_Click(object sender, EventArgs e) {
         int HowManyShouldMax = HowManyShouldReceive(false);
         if (HowManyShouldMax > 0) {
-            Screen[] Full_Range = Screen.AllScreens;
+            Screen[] allScreens = Screen.AllScreens;
             int ScreensIndex = ScreenChoiceIdx();
-            int Top = Full_Range[ScreensIndex].WorkingArea.Top;
-            int Left = Full_Range[ScreensIndex].WorkingArea.Left;
-            int Height = Full_Range[ScreensIndex].WorkingArea.Height / HowManyShouldMax;
-            int Width = Full_Range[ScreensIndex].WorkingArea.Width;
+            int Top = allScreens[ScreensIndex].WorkingArea.Top;
+            int Left = allScreens[ScreensIndex].WorkingArea.Left;
+            int Height = allScreens[ScreensIndex].WorkingArea.Height / HowManyShouldMax;
+            int Width = allScreens[ScreensIndex].WorkingArea.Width;
             int count = 0;
 
             foreach (Control c in groupBox1.Controls) {
-                WindowCheckBox x = (WindowCheckBox)c;
-                if (x.Checked && x.IsActive) {
+                WindowCheckBox box = (WindowCheckBox)c;
+                if (box.Checked && box.IsActive) {
                     int y = Top + count * Height;
-                    UnMinAndMaxIfNeed(x.Handle);
+                    UnMinAndMaxIfNeed(box.Handle);
                     // A lone window is maximised on the chosen screen instead, when checkBox3 is
                     // set.
                     if (HowManyShouldMax == 1 && checkBox3.Checked) {
-                        MoveWindowToScreen(x.Handle, ScreensIndex);
-                        NativeMethods.ShowWindow(x.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
+                        MoveWindowToScreen(box.Handle, ScreensIndex);
+                        NativeMethods.ShowWindow(box.Handle, NativeMethods.ShowWindowCommand.ShowMaximized);
                     } else {
-                        NativeMethods.SetWindowPos(x.Handle, NativeMethods.HWND_TOP, Left, y, Width, Height, NativeMethods.SetWindowPosFlags.FrameChanged);
+                        NativeMethods.SetWindowPos(box.Handle, NativeMethods.HWND_TOP, Left, y, Width, Height, NativeMethods.SetWindowPosFlags.FrameChanged);
                     }
                     count++;
                 }
@@ -1308,12 +1308,12 @@ public sealed class MainForm : System.Windows.Forms.Form {
     public void ArrangeWindowsGrid(int columns, int rows) {
         int HowManyShouldMax = HowManyShouldReceive(false);
         if (HowManyShouldMax > 0) {
-            Screen[] Full_Range = Screen.AllScreens;
+            Screen[] allScreens = Screen.AllScreens;
             int ScreensIndex = ScreenChoiceIdx();
-            int top = Full_Range[ScreensIndex].WorkingArea.Top;
-            int left = Full_Range[ScreensIndex].WorkingArea.Left;
-            int cellHeight = Full_Range[ScreensIndex].WorkingArea.Height / rows;
-            int cellWidth = Full_Range[ScreensIndex].WorkingArea.Width / columns;
+            int top = allScreens[ScreensIndex].WorkingArea.Top;
+            int left = allScreens[ScreensIndex].WorkingArea.Left;
+            int cellHeight = allScreens[ScreensIndex].WorkingArea.Height / rows;
+            int cellWidth = allScreens[ScreensIndex].WorkingArea.Width / columns;
             int placed = 0;
             int row = 0;
             int x = 0;
@@ -1330,7 +1330,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                         row++;
                         y = top + row % rows * cellHeight;
                         if (row % rows == 0 && row > 0) {
-                            y = Full_Range[ScreensIndex].WorkingArea.Top;
+                            y = allScreens[ScreensIndex].WorkingArea.Top;
                         }
                     }
                     placed++;
@@ -1428,9 +1428,8 @@ public sealed class MainForm : System.Windows.Forms.Form {
         foreach (Control c in groupBox1.Controls) {
             WindowCheckBox box = (WindowCheckBox)c;
             if (box.Checked) {
-                IntPtr zero = new IntPtr(0);
                 //ask the window to close (WM_CLOSE)
-                NativeMethods.PostMessage(box.Handle, 16u, zero, zero);
+                NativeMethods.PostMessage(box.Handle, 16u, IntPtr.Zero, IntPtr.Zero);
             }
         }
     }
@@ -1523,7 +1522,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         }
         // The handle list is emptied and the window list rebuilt, so existing boxes take the new
         // colour setting.
-        Array.Resize(ref prevControls, 0);
+        Array.Resize(ref prevHandles, 0);
         RefreshWins(false);
     }
 
@@ -1536,7 +1535,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         }
         // Emptied and rebuilt so that minimised windows are added or dropped under the new
         // setting.
-        Array.Resize(ref prevControls, 0);
+        Array.Resize(ref prevHandles, 0);
         RefreshWins(false);
         if (checkBox5.Checked) {
             checkBox6.Enabled = true;
@@ -1590,7 +1589,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             BeginInvoke(del);
         }
         // Emptied and rebuilt so box text gains or loses the screen prefix.
-        Array.Resize(ref prevControls, 0);
+        Array.Resize(ref prevHandles, 0);
         RefreshWins(false);
     }
 
@@ -1778,7 +1777,6 @@ public sealed class MainForm : System.Windows.Forms.Form {
             quickMenu.AddWindowBox(copy);
         }
         quickMenu.Show();
-        quickMenu.Location = new Point(Control.MousePosition.X - quickMenu.Width - 100, Control.MousePosition.Y - quickMenu.Height);
         quickMenu.Location = new Point(Control.MousePosition.X - quickMenu.Width, Control.MousePosition.Y - quickMenu.Height);
 
         //keep the quick menu inside the working area
@@ -1866,11 +1864,11 @@ public sealed class MainForm : System.Windows.Forms.Form {
     /// </summary>
     private void SaveScreenSelection() {
         int index = 0;
-        stateChanged = 0;
+        savedScreenSelection = 0;
         foreach (Control c in groupBox7.Controls) {
             WindowCheckBox screenCheck = (WindowCheckBox)c;
             if (screenCheck.Checked) {
-                stateChanged += (int)Math.Pow(2, index);
+                savedScreenSelection += (int)Math.Pow(2, index);
             }
             index++;
         }
@@ -1884,7 +1882,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
         int bit = 1;
         foreach (Control c in groupBox7.Controls) {
             WindowCheckBox screenCheck = (WindowCheckBox)c;
-            if ((stateChanged & bit) > 0) {
+            if ((savedScreenSelection & bit) > 0) {
                 screenCheck.Checked = true;
             } else {
                 screenCheck.Checked = false;
