@@ -864,9 +864,9 @@ public sealed class MainForm : System.Windows.Forms.Form {
             // screenCheckTop / 20 is the one-based screen number: 20 gives 1, 40 gives 2, and so
             // on.
             check.Text = Strings.GetString(ResourceStrings.DecodeString(1869730439)) + ResourceStrings.DecodeString(1869730090) + (screenCheckTop / 20);
-            // Level is the zero-based screen index, which is the number used by ScreenChoiceIdx
+            // ScreenIndex is zero-based, which is the number used by ScreenChoiceIdx
             // and SelectScreenFromMenuItem.
-            check.Level = screenCheckTop / 20 - 1;
+            check.ScreenIndex = screenCheckTop / 20 - 1;
             check.Location = new System.Drawing.Point(10, screenCheckTop);
             check.Click += new System.EventHandler(ScreenCheck_Click);
             check.TabStop = false;
@@ -1037,19 +1037,19 @@ public sealed class MainForm : System.Windows.Forms.Form {
                         // A minimised window has no meaningful screen, so it is given screen 0 and
                         // the first screen's name.
                         if (minimised) {
-                            box.Level = 0;
+                            box.ScreenIndex = 0;
                             Screen[] allScreens = Screen.AllScreens;
-                            box.Title = allScreens[0].DeviceName;
+                            box.ScreenName = allScreens[0].DeviceName;
                         } else {
-                            box.Title = screen.DeviceName;
-                            box.Level = ScreenIndexFromName(screen.DeviceName);
+                            box.ScreenName = screen.DeviceName;
+                            box.ScreenIndex = ScreenIndexFromName(screen.DeviceName);
                         }
                         box.AutoSize = true;
                         if (!isActive) {
                             title = ResourceStrings.DecodeString(1869730329) + title;
                         }
                         if (checkBox2.Checked) {
-                            box.Text = ResourceStrings.DecodeString(1869730321) + CutOffMid(box.Title) + ResourceStrings.DecodeString(1869730345) + title;
+                            box.Text = ResourceStrings.DecodeString(1869730321) + CutOffMid(box.ScreenName) + ResourceStrings.DecodeString(1869730345) + title;
                         } else {
                             box.Text = title;
                         }
@@ -1093,7 +1093,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
                                 }
                                 // A minimised window keeps the screen it had before.
                                 if (!minimised) {
-                                    listed.Level = ScreenIndexFromName(screen.DeviceName);
+                                    listed.ScreenIndex = ScreenIndexFromName(screen.DeviceName);
                                 }
                                 if (checkBox7.Checked) {
                                     listed.ForeColor = GetAppColour(processName);
@@ -1157,7 +1157,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             foreach (Control c in groupBox7.Controls) {
                 WindowCheckBox b = (WindowCheckBox)c;
                 if (b.Checked) {
-                    ScreensIndex = b.Level;
+                    ScreensIndex = b.ScreenIndex;
                     screenChosen = true;
                 }
             }
@@ -1170,7 +1170,7 @@ public sealed class MainForm : System.Windows.Forms.Form {
             foreach (Control c in groupBox1.Controls) {
                 WindowCheckBox Cb = (WindowCheckBox)c;
                 if (Cb.Checked) {
-                    ScreensIndex = Cb.Level;
+                    ScreensIndex = Cb.ScreenIndex;
                     break;
                 }
             }
@@ -1442,16 +1442,16 @@ public sealed class MainForm : System.Windows.Forms.Form {
     /// </summary>
     private void checkAll_CheckedChanged(object sender, System.EventArgs e) {
         if (!syncingCheckAll) {
-            CheckBox H;
+            CheckBox box;
             if (checkAll.Checked) {
                 foreach (Control c in groupBox1.Controls) {
-                    H = (CheckBox)c;
-                    H.Checked = true;
+                    box = (CheckBox)c;
+                    box.Checked = true;
                 }
             } else {
                 foreach (Control c in groupBox1.Controls) {
-                    H = (CheckBox)c;
-                    H.Checked = false;
+                    box = (CheckBox)c;
+                    box.Checked = false;
                 }
             }
         }
@@ -1892,15 +1892,15 @@ public sealed class MainForm : System.Windows.Forms.Form {
     }
 
     /// <summary>
-    /// Tag is the one-based screen number from the menu. It is compared with the zero-based Level,
-    /// so Tag 2 selects the box with Level 1.
+    /// Tag is the one-based screen number from the menu. It is compared with the zero-based
+    /// ScreenIndex, so Tag 2 selects the box with ScreenIndex 1.
     /// </summary>
     private void SelectScreenFromMenuItem(object sender) {
         MenuItem item = (MenuItem)sender;
         int screenIndex = (int)item.Tag - 1;
         foreach (Control c in groupBox7.Controls) {
             WindowCheckBox screenCheck = (WindowCheckBox)c;
-            if (screenCheck.Level == screenIndex) {
+            if (screenCheck.ScreenIndex == screenIndex) {
                 screenCheck.Checked = true;
             } else {
                 screenCheck.Checked = false;
@@ -2084,24 +2084,24 @@ public sealed class MainForm : System.Windows.Forms.Form {
 
         if (WindowState == FormWindowState.Normal) {
 
-            Screen SC = Screen.FromControl(this);
+            Screen screen = Screen.FromControl(this);
 
-            if (Location.X > SC.WorkingArea.Left) {
+            if (Location.X > screen.WorkingArea.Left) {
                 prevX = Location.X;
             } else {
                 prevX = 0;
             }
-            if (Location.X >= (SC.WorkingArea.Right) - prevWidth) {
-                prevX = (SC.WorkingArea.Right) - prevWidth;
+            if (Location.X >= (screen.WorkingArea.Right) - prevWidth) {
+                prevX = (screen.WorkingArea.Right) - prevWidth;
             }
-            if (Location.Y > SC.WorkingArea.Top) {
+            if (Location.Y > screen.WorkingArea.Top) {
                 prevY = Location.Y;
             } else {
                 prevY = 0;
             }
 
-            if (Location.Y >= (SC.WorkingArea.Bottom) - prevHeight) {
-                prevY = (SC.WorkingArea.Bottom) - prevHeight;
+            if (Location.Y >= (screen.WorkingArea.Bottom) - prevHeight) {
+                prevY = (screen.WorkingArea.Bottom) - prevHeight;
             }
         }
     }
@@ -2197,9 +2197,9 @@ public sealed class MainForm : System.Windows.Forms.Form {
                         i = 10;
                     }
                     foreach (Control c in groupBox3.Controls) {
-                        TaggedButton Rb = (TaggedButton)c;
-                        if (i == Rb.Index) {
-                            ScreenButton_Click(Rb, new EventArgs());
+                        TaggedButton button = (TaggedButton)c;
+                        if (i == button.Index) {
+                            ScreenButton_Click(button, new EventArgs());
                         }
                     }
                 } else {

@@ -56,12 +56,12 @@ public class ArrangeTests {
             desk.Start();
             Assert.Equal(0, desk.Call("ScreenChoiceIdx"));
             desk.Box(a).Checked = true;
-            desk.Box(a).Level = 1;
+            desk.Box(a).ScreenIndex = 1;
             Assert.Equal(1, desk.Call("ScreenChoiceIdx"));
             WindowCheckBox firstScreen = (WindowCheckBox)desk.Get<GroupBox>("groupBox7").Controls[0];
             firstScreen.Checked = true;
             Assert.Equal(0, desk.Call("ScreenChoiceIdx"));
-            firstScreen.Level = 5;
+            firstScreen.ScreenIndex = 5;
             Assert.Equal(0, desk.Call("ScreenChoiceIdx"));
         }
     }

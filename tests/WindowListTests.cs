@@ -57,7 +57,7 @@ public class WindowListTests {
             desk.Start();
             desk.Tick();
             WindowCheckBox one = desk.Box(first), two = desk.Box(second);
-            Assert.Equal("1869730321" + one.Title + "1869730345One xterm", one.Text);
+            Assert.Equal("1869730321" + one.ScreenName + "1869730345One xterm", one.Text);
             Assert.Equal(one.ForeColor, two.ForeColor);
             Assert.NotEqual(SystemColors.ControlText.ToArgb(), one.ForeColor.ToArgb());
             WindowCheckBox self = desk.Boxes.Find(b => b.Handle != first && b.Handle != second);
