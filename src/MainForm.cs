@@ -242,21 +242,24 @@ public sealed class MainForm : System.Windows.Forms.Form {
         RegistryKey writeKey = NativeMethods.CreateKey(registryPath);
         if (writeKey == null) {
             NativeMethods.SetValue(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
-            try {
-                Process.Start(currentVersion);
-            } catch (Win32Exception) {
-            }
+            OpenVersionPage();
             return;
         }
 
         string shownVersion = NativeMethods.GetValue(writeKey, ResourceStrings.DecodeString(1869729906));
         if (shownVersion != ResourceStrings.DecodeString(1869730926)) {
             NativeMethods.SetValue(writeKey, ResourceStrings.DecodeString(1869729906), ResourceStrings.DecodeString(1869730926));
-            // The version page cannot always be opened; the start goes on without it.
-            try {
-                Process.Start(currentVersion);
-            } catch (Win32Exception) {
-            }
+            OpenVersionPage();
+        }
+    }
+
+    /// <summary>
+    /// The version page cannot always be opened; the start goes on without it.
+    /// </summary>
+    private static void OpenVersionPage() {
+        try {
+            Process.Start(currentVersion);
+        } catch (Win32Exception) {
         }
     }
 
